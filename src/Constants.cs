@@ -12,7 +12,7 @@ public class Constants : MonoBehaviour {
 	public static bool driftBrake;
 	public static bool intCam;
 	public static bool civilianHit ;
-	public static string Player_Last_Unlock;
+	public static string Player_Last_Unlock = "Player_Last_Unlock";
 	public static int loadLevel;
 	public static int truckWheel;
 
