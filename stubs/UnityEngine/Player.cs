@@ -29,11 +29,15 @@ namespace UnityEngine {
 			Time.timeScale = 1; time = 0; quit = false; pendingLevel = -1;
 		}
 
-		/// <summary>Drops every object of the scene with its invokes and coroutines, and builds the scene of that index.</summary>
+		/// <summary>
+		/// Drops every object of the scene with its invokes and coroutines, builds the scene of that
+		/// index and runs its first frame, so that the player meets it started.
+		/// </summary>
 		public static void Load(int level) {
 			objects.Clear(); invokes.Clear(); routines.Clear(); pendingLevel = -1;
 			Application.loadedLevel = level;
 			builder(scenes[level]);
+			Frame();
 		}
 
 		static IEnumerable<MonoBehaviour> Scripts(GameObject o) =>
