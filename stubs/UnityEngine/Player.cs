@@ -26,7 +26,7 @@ namespace UnityEngine {
 		/// <summary>A new run: no objects, empty prefs, time scale 1.</summary>
 		public static void NewRun() {
 			objects.Clear(); invokes.Clear(); routines.Clear(); PlayerPrefs.saved.Clear();
-			Time.timeScale = 1; time = 0; quit = false; pendingLevel = -1;
+			Time.timeScale = 1; time = 0; quit = false; pendingLevel = -1; Application.url = null;
 		}
 
 		/// <summary>
