@@ -25,16 +25,19 @@ namespace UnityEngine {
 
 		/// <summary>A new run: no objects, empty prefs, time scale 1.</summary>
 		public static void NewRun() {
-			objects.Clear(); invokes.Clear(); routines.Clear(); PlayerPrefs.saved.Clear();
-			Time.timeScale = 1; time = 0; quit = false; pendingLevel = -1; Application.url = null;
+			DropScene();
+			PlayerPrefs.saved.Clear();
+			Time.timeScale = 1; time = 0; quit = false; Application.url = null;
 		}
+
+		static void DropScene() { objects.Clear(); invokes.Clear(); routines.Clear(); pendingLevel = -1; }
 
 		/// <summary>
 		/// Drops every object of the scene with its invokes and coroutines, builds the scene of that
 		/// index and runs its first frame, so that the player meets it started.
 		/// </summary>
 		public static void Load(int level) {
-			objects.Clear(); invokes.Clear(); routines.Clear(); pendingLevel = -1;
+			DropScene();
 			Application.loadedLevel = level;
 			builder(scenes[level]);
 			Frame();
