@@ -10,7 +10,8 @@ using UnityEngine.UI;
 /// commands, one a line, until the end of input or until the game quits.
 /// </summary>
 public static class Program {
-	static readonly Dictionary<int, Vector2> fingers = new Dictionary<int, Vector2>();
+	// The fingers still down, with their fingerId and last point, in the order of the last touch line.
+	static List<(int id, Vector2 point)> fingers = new List<(int, Vector2)>();
 
 	public static void Main() {
 		Start();
@@ -20,6 +21,7 @@ public static class Program {
 	/// <summary>A new run, as a new start of the app: the screen, the platform, the build's scenes, then the main menu.</summary>
 	public static void Start() {
 		Player.NewRun();
+		fingers.Clear();
 		Constants.loadLevel = 0;
 		Constants.truckWheel = 0;
 		Screen.width = 1280;
@@ -70,16 +72,22 @@ public static class Program {
 		}
 	}
 
-	// "touch PHASE X Y [PHASE X Y ...]": one finger a group, its deltaPosition from its last point.
+	// "touch PHASE X Y [PHASE X Y ...]": one finger a group. As on a device, a began group is a new
+	// finger with the lowest free fingerId, and the other groups are the fingers still down, in their
+	// order; each has its deltaPosition from its last point.
 	static Touch[] Touches(string[] words) {
 		if (words.Length < 4 || (words.Length - 1) % 3 != 0) throw new FormatException();
-		return Enumerable.Range(0, (words.Length - 1) / 3).Select(finger => {
+		Queue<(int id, Vector2 point)> down = new Queue<(int, Vector2)>(fingers);
+		List<int> taken = fingers.Select(f => f.id).ToList();
+		Touch[] touches = Enumerable.Range(0, (words.Length - 1) / 3).Select(finger => {
 			Vector2 point = new Vector2(Number(words[3 * finger + 2]), Number(words[3 * finger + 3]));
 			TouchPhase phase = Enum.Parse<TouchPhase>(words[3 * finger + 1], true);
-			Vector2 last = phase != TouchPhase.Began && fingers.TryGetValue(finger, out Vector2 seen) ? seen : point;
-			fingers[finger] = point;
-			return new Touch { position = point, deltaPosition = new Vector2(point.x - last.x, point.y - last.y), phase = phase };
+			(int id, Vector2 last) = phase != TouchPhase.Began && down.Count > 0 ? down.Dequeue() : (Enumerable.Range(0, 10).First(n => !taken.Contains(n)), point);
+			taken.Add(id);
+			return new Touch { fingerId = id, position = point, deltaPosition = new Vector2(point.x - last.x, point.y - last.y), phase = phase };
 		}).ToArray();
+		fingers = touches.Where(t => t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled).Select(t => (t.fingerId, t.position)).ToList();
+		return touches;
 	}
 
 	static string Show() =>

@@ -125,13 +125,14 @@ public static class Scenes {
 		Make("TruckWheel").AddComponent<wheelRotateTruck>();
 
 		PathWay path = Make("LionPath").AddComponent<PathWay>();
-		path.nodes = new[] { (0, 0), (30, 0), (30, 30), (0, 30), (0, 0) }.Select((p, i) => Make("Node" + (i + 1), x: p.Item1, z: p.Item2).transform).ToArray();
+		path.nodes = new[] { (0, 0), (30, 0), (30, 30), (0, 30) }.Select((p, i) => Make("Node" + (i + 1), x: p.Item1, z: p.Item2).transform).ToArray();
 		path.isCircular = true;
 		GameObject lion = Make("LION");
 		lion.AddComponent<Animation>();
 		Way_Points walk = lion.AddComponent<Way_Points>();
 		walk.path = path;
-		walk.objectToMoveTowards = path.nodes[0];
+		walk.objectToMoveTowards = path.nodes[2];
+		walk.isCustomStart = true;
 		walk.speed = 10;
 		walk.turnSpeed = 5;
 	}

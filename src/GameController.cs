@@ -177,8 +177,9 @@ public class GameController : MonoBehaviour {
 		}
 
 
-		// The Android back key opens the same pause state as the pause button.
-		if(Input.GetKeyDown(KeyCode.Escape)){
+		// The Android back key opens the same pause state as the pause button, while the level is
+		// in play (not paused, completed or failed).
+		if(Input.GetKeyDown(KeyCode.Escape) && Time.timeScale > 0){
 			pauseGameBtn.SetActive(false);
 			internalCamBtn.SetActive(false);
 			mainCamBtn.SetActive(false);
@@ -256,8 +257,8 @@ public class GameController : MonoBehaviour {
 		{
 			audio.Play();
 		}
-		internalCamBtn.SetActive(true);
-		mainCamBtn.SetActive(true);
+		internalCamBtn.SetActive(!dashbord);
+		mainCamBtn.SetActive(dashbord);
 		pauseDialog.SetActive(false);
 		hudCam.camera.enabled =true;
 		pauseGameBtn.SetActive(true);
@@ -306,9 +307,9 @@ public class GameController : MonoBehaviour {
 			audio.Stop ();
 			completeSound.Play ();
 		} 
-		// The saved count goes up by one here, then by one more when Constants.Level equals the
-		// new value. For example, with a count of 3 and Level 4, it becomes 4 and then 5.
-		PlayerPrefs.SetInt (Constants.Player_Last_Unlock, PlayerPrefs.GetInt (Constants.Player_Last_Unlock) + 1);
+		// The saved count goes up by one only when the level just completed is the last unlocked
+		// one. For example, with a count of 3, completing level 3 makes it 4; replaying level 1 keeps it.
+		Constants.Level = Application.loadedLevel;
 		mainCamBtn.SetActive(false);
 		pauseGameBtn.SetActive(false);
 		steering.SetActive (false);

@@ -73,7 +73,7 @@ public class RotationCar : MonoBehaviour {
 			
 			if (touch.phase == TouchPhase.Began && isInBounds(touch.position)) {
 				OnDown (touch.position);
-				steeringTouchPoint = i;
+				steeringTouchPoint = touch.fingerId;
 			}
 			else if (touch.phase == TouchPhase.Moved && isInBounds(touch.position)) {
 				OnDrag (touch.position);
@@ -82,8 +82,9 @@ public class RotationCar : MonoBehaviour {
 			
 			else if (touch.phase == TouchPhase.Ended) {
 				
-				// Matched by index in this frame's touch list, not by fingerId.
-				if(i == steeringTouchPoint) {
+				// Matched by fingerId, since a finger's index in the touch list shifts when an earlier
+				// finger lifts.
+				if(touch.fingerId == steeringTouchPoint) {
 					OnUp ();
 				}
 				
@@ -92,7 +93,7 @@ public class RotationCar : MonoBehaviour {
 			}
 			
 			else if(touch.phase == TouchPhase.Canceled ) {
-				if(i == steeringTouchPoint) {
+				if(touch.fingerId == steeringTouchPoint) {
 					OnUp();
 				}
 			}
@@ -140,9 +141,8 @@ public class RotationCar : MonoBehaviour {
 	void OnDrag(Vector2 touch) {
 		Debug.Log ("in on drag");
 		Debug.Log ("On drag");
-		// Measures p1, the point from the previous event; p1 takes the current point only at the
-		// end.
-		angle2= GetAngleOfLineBetweenTwoPoints (new Vector2 (stx + steeringRect.width / 2, Screen.height - sty - steeringRect.height / 2), p1);
+		// Measures the current point; angle1 holds the previous point's angle.
+		angle2= GetAngleOfLineBetweenTwoPoints (new Vector2 (stx + steeringRect.width / 2, Screen.height - sty - steeringRect.height / 2), touch);
 		
 		if (total > 270) {
 			total = 270;

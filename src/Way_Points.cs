@@ -12,7 +12,7 @@ public class Way_Points : MonoBehaviour {
 
     private bool follow =true;
 
-    void start () {
+    void Start () {
         follow = false;
         Debug.Log("TrainWayPointFollow starts");
         if (isCustomStart) {
@@ -78,14 +78,16 @@ public class Way_Points : MonoBehaviour {
 
     void checkAndChangeNextNode() {
 
-        // A node counts as reached within 2 units of it.
+        // A node counts as reached within 2 units of it. Past the last node a circular path starts
+        // again at node 0, and any other path ends: following stops there.
         if((transform.position - path.nodes[currentNodeIndex].transform.position).magnitude < 2f) 
         {
             currentNodeIndex++;
-            objectToMoveTowards = path.nodes[currentNodeIndex];
+            if(currentNodeIndex < path.nodes.Length) objectToMoveTowards = path.nodes[currentNodeIndex];
+            else follow = path.isCircular;
         }
 
-        if(path.isCircular && (path.nodes.Length - 1) == currentNodeIndex) 
+        if(path.isCircular && path.nodes.Length == currentNodeIndex) 
         {
             currentNodeIndex = 0;
             objectToMoveTowards = path.nodes[currentNodeIndex];

@@ -173,6 +173,13 @@ public class GameTests {
 		Assert.True(Active("LevelCompleteBg"));
 		Assert.Equal(2, PlayerPrefs.GetInt(Constants.Player_Last_Unlock));
 		Assert.Contains("ads: interstitial end-game-interstitial-ad-unit", printed.ToString());
+		Play("key escape", "wait 1");
+		Assert.False(Active("LevelPauseBg") || Active("LevelFailDialog"));
+		// A level beaten before unlocks nothing more.
+		Level(1, 3);
+		Play("enter Car Ring1", "wait 3");
+		Assert.True(Active("LevelCompleteBg"));
+		Assert.Equal(3, PlayerPrefs.GetInt(Constants.Player_Last_Unlock));
 	}
 
 	[Fact]
@@ -240,11 +247,16 @@ public class GameTests {
 		Level(1);
 		// Clockwise round the wheel's centre (158, 222) at -15.5, -45.5, -75.5 and -105.5 degrees.
 		Play("touch began 235.09 200.62", "touch moved 214.07 164.94", "touch moved 178.03 144.55", "touch moved 136.62 144.91");
-		Assert.Equal(60 / 270f, Steer, 4);
+		Assert.Equal(90 / 270f, Steer, 4);
 		Play("frames 1");
-		Assert.Equal(46 / 270f, Steer, 4);
-		Play("frames 4");
+		Assert.Equal(76 / 270f, Steer, 4);
+		Play("frames 6");
 		Assert.Equal(0, Steer);
+		// The steering finger comes down second; the first lifts and another comes down, so the
+		// steering finger's index in the touch list changes, and its end still releases the wheel.
+		Play("touch began 1000 300", "touch stationary 1000 300 began 235.09 200.62", "touch ended 1000 300 moved 214.07 164.94",
+			"touch moved 178.03 144.55 began 1000 300", "touch ended 178.03 144.55 stationary 1000 300", "touch stationary 1000 300");
+		Assert.Equal(32 / 270f, Steer, 4);
 	}
 
 	[Fact]
@@ -280,6 +292,7 @@ public class GameTests {
 	public void AnimalFollowsItsPathRound() {
 		Level(1);
 		Way_Points lion = Named("LION").GetComponent<Way_Points>();
+		Assert.Equal(2, lion.currentNodeIndex); // its custom start node, Node3
 		int highest = 0;
 		for (int frame = 0; lion.currentNodeIndex > 0 || highest == 0; frame++) {
 			Assert.True(frame < 3000, "the lion gets round its path within a minute");
@@ -288,6 +301,13 @@ public class GameTests {
 		}
 		Assert.Equal(3, highest);
 		Assert.Equal("run", Named("LION").GetComponent<Animation>().playing);
+		// A path that isn't circular ends at its last node.
+		Named("LionPath").GetComponent<PathWay>().isCircular = false;
+		Play("wait 20");
+		Vector3 end = Named("LION").transform.position;
+		Play("frames 10");
+		Assert.Equal(end, Named("LION").transform.position);
+		Assert.InRange(Vector3.Distance(end, Named("Node4").transform.position), 0, 2);
 	}
 
 	[Theory]

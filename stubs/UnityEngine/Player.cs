@@ -130,6 +130,7 @@ namespace UnityEngine {
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch {
+		public int fingerId;
 		public Vector2 position, deltaPosition;
 		public TouchPhase phase;
 	}
