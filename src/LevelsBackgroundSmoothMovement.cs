@@ -20,7 +20,6 @@ public class LevelsBackgroundSmoothMovement : MonoBehaviour {
 	void Update ()
 	{
 		if (Input.touchCount > 0) {
-			Touch touch = Input.GetTouch(0);
 			x += Input.GetTouch(0).deltaPosition.x;
 			y += Input.GetTouch(0).deltaPosition.y;
 			

@@ -56,19 +56,14 @@ public class RotationCar : MonoBehaviour {
 		Debug.Log ("drive script " + driveScript);
 		
 		Debug.Log ("Touch Count is " + Input.touchCount);
-		int x = Input.touchCount;	
-		
-		Ray t = hcamera.ScreenPointToRay (Input.mousePosition);
-		
 		// With no touches the wheel is released and springs back.
-		if(x == 0) {
+		if(Input.touchCount == 0) {
 			OnUp();
 		}
 		
 		for (int i=0; i< Input.touchCount; i++) {
 			Debug.Log ("Inside Multitouch");
 			Touch touch = Input.GetTouch(i);
-			t= hcamera.ScreenPointToRay (touch.position);
 			
 			
 			if (touch.phase == TouchPhase.Began && isInBounds(touch.position)) {
