@@ -16,12 +16,12 @@ public class CarCollision : MonoBehaviour {
 	void OnTriggerEnter(Collider c) {      
 		Debug.Log("Collided with" + c.name);     
 		if(c.tag.Equals ("circle")){
-			Constants.circle1 = true;
+			Constants.circleHit = true;
 			// The counter only rises three seconds after a ring is touched, so a level completes
 			// about three seconds after contact, not at it.
 			StartCoroutine (delayToCompleteLevel (3));
 			c.collider.gameObject.SetActive(false);
-			Debug.Log (Constants.circle1);
+			Debug.Log (Constants.circleHit);
 		} 
 		if(c.tag.Equals ("Civilians")){
 			Constants.civilianHit=true;

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class Constants : MonoBehaviour {
 
-	public static bool circle1 = false;	
+	public static bool circleHit = false;	
 	public static int circleCounter;
 	public static int Level;
 	public static bool driftBrake;

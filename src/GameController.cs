@@ -14,7 +14,7 @@ public class GameController : MonoBehaviour {
 	public GameObject LevelCompleteDialog;
 	public Camera internalCam;
 	public Camera mainCam;
-	bool dashbord;
+	bool dashboardShown;
 	public Text timer;
 
 	public AudioSource failSound;
@@ -77,7 +77,7 @@ public class GameController : MonoBehaviour {
 			time = 220;
 		}
 
-		Constants.circle1 = false;
+		Constants.circleHit = false;
 		Constants.driftBrake = false;
 
 		// GameObject.Find only returns active objects, so these must be active in the scene at
@@ -201,7 +201,7 @@ public class GameController : MonoBehaviour {
 		// The button's tag picks the view; only one of the two cameras is enabled at a time.
 		if(b.tag.Equals("internalBtn")){
 			Debug.Log ("internal////////////");
-			dashbord =true;
+			dashboardShown =true;
 			internalCamBtn.SetActive(false);
 			mainCamBtn.SetActive(true);
 			Debug.Log (dashBoard.name + " internal");
@@ -212,7 +212,7 @@ public class GameController : MonoBehaviour {
 		}
 		if(b.tag.Equals("mainBtn")){
 			Debug.Log ("main ./ //////");
-			dashbord =false;
+			dashboardShown =false;
 			internalCamBtn.SetActive(true);
 			mainCamBtn.SetActive(false);
 			Debug.Log (dashBoard.name+ " main");
@@ -257,8 +257,8 @@ public class GameController : MonoBehaviour {
 		{
 			audio.Play();
 		}
-		internalCamBtn.SetActive(!dashbord);
-		mainCamBtn.SetActive(dashbord);
+		internalCamBtn.SetActive(!dashboardShown);
+		mainCamBtn.SetActive(dashboardShown);
 		pauseDialog.SetActive(false);
 		hudCam.camera.enabled =true;
 		pauseGameBtn.SetActive(true);

@@ -11,7 +11,7 @@ public class RotationCar : MonoBehaviour {
 	private bool isMouseUp;
 	private Rect steeringRect;
 	
-	private Rect steeringRect2;
+	private Rect steeringTouchRect;
 	public Texture2D touchRectTexture;
 	public Texture2D texture_steering;
 	private float stx , sty;
@@ -28,7 +28,7 @@ public class RotationCar : MonoBehaviour {
 	int Platform;
 	private RaycastHit hit;
 	private RaycastHit hit2;
-	private int steeringTouchPoint;
+	private int steeringFingerId;
 	
 	void Pause(bool val) {
 		isPaused = val;
@@ -42,7 +42,7 @@ public class RotationCar : MonoBehaviour {
 		// Both sides scale by getX, so the wheel keeps its aspect ratio.
 		steeringRect = new Rect (stx, sty, Utils.getX(texture_steering.width), Utils.getX(texture_steering.height));
 		// Touch area for the wheel, in GUI coordinates (y down).
-		steeringRect2 = new Rect (Utils.getX (-50), Utils.getY (200), Utils.getX(400), Utils.getY(400));
+		steeringTouchRect = new Rect (Utils.getX (-50), Utils.getY (200), Utils.getX(400), Utils.getY(400));
 		Platform = (int)Application.platform;
 		
 		
@@ -68,7 +68,7 @@ public class RotationCar : MonoBehaviour {
 			
 			if (touch.phase == TouchPhase.Began && isInBounds(touch.position)) {
 				OnDown (touch.position);
-				steeringTouchPoint = touch.fingerId;
+				steeringFingerId = touch.fingerId;
 			}
 			else if (touch.phase == TouchPhase.Moved && isInBounds(touch.position)) {
 				OnDrag (touch.position);
@@ -79,7 +79,7 @@ public class RotationCar : MonoBehaviour {
 				
 				// Matched by fingerId, since a finger's index in the touch list shifts when an earlier
 				// finger lifts.
-				if(touch.fingerId == steeringTouchPoint) {
+				if(touch.fingerId == steeringFingerId) {
 					OnUp ();
 				}
 				
@@ -88,7 +88,7 @@ public class RotationCar : MonoBehaviour {
 			}
 			
 			else if(touch.phase == TouchPhase.Canceled ) {
-				if(touch.fingerId == steeringTouchPoint) {
+				if(touch.fingerId == steeringFingerId) {
 					OnUp();
 				}
 			}
@@ -123,7 +123,7 @@ public class RotationCar : MonoBehaviour {
 		// Touch y counts from the bottom, GUI y from the top: a touch at y 100 on a 720-high
 		// screen becomes 620.
 		Vector2 newPos = new Vector2 (position.x, Screen.height - position.y);
-		return steeringRect2.Contains (newPos);
+		return steeringTouchRect.Contains (newPos);
 	}
 	
 	void OnDown(Vector2 touch) {

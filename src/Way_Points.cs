@@ -7,7 +7,7 @@ public class Way_Points : MonoBehaviour {
     public float speed;
     public float turnSpeed;
     public int currentNodeIndex;
-    private Transform currentNodeTrasform;
+    private Transform currentNodeTransform;
     public bool isCustomStart;
 
     private bool follow =true;
@@ -20,7 +20,7 @@ public class Way_Points : MonoBehaviour {
             animation.Play ();
         } 
         else {
-            currentNodeTrasform = path.nodes [currentNodeIndex].transform;
+            currentNodeTransform = path.nodes [currentNodeIndex].transform;
         }
     }
 
@@ -91,7 +91,7 @@ public class Way_Points : MonoBehaviour {
         {
             currentNodeIndex = 0;
             objectToMoveTowards = path.nodes[currentNodeIndex];
-            currentNodeTrasform = path.nodes[currentNodeIndex].transform;
+            currentNodeTransform = path.nodes[currentNodeIndex].transform;
         }
     }
 
@@ -105,7 +105,7 @@ public class Way_Points : MonoBehaviour {
         path = path_;
         currentNodeIndex = 0;
         objectToMoveTowards = path.nodes[currentNodeIndex];
-        currentNodeTrasform = path.nodes[currentNodeIndex].transform;
+        currentNodeTransform = path.nodes[currentNodeIndex].transform;
         follow = false;
 
     }
@@ -122,7 +122,7 @@ public class Way_Points : MonoBehaviour {
                 Debug.Log("---->customNodeIndex:"+ i);
                 currentNodeIndex = i;
                 objectToMoveTowards = path.nodes[i];
-                currentNodeTrasform = objectToMoveTowards.transform;
+                currentNodeTransform = objectToMoveTowards.transform;
                 break;
             }
 		}
