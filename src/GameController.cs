@@ -354,7 +354,7 @@ public class GameController : MonoBehaviour {
 	{
 		time= time - 1;
 		time = Mathf.Round(time*10)/10.0f;
-		timer.text = time + "" + string.Empty;
+		timer.text = time.ToString();
 		if(time <= 0)
 		{
 			LevelFailed ();
