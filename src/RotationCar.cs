@@ -172,8 +172,6 @@ public class RotationCar : MonoBehaviour {
 			
 		}
 		angle1 = angle2;
-		
-		p1 = touch;
 	}
 	
 	void OnUp() {
